@@ -1,0 +1,14 @@
+/// <summary>
+/// One food row read from FoodData.
+/// </summary>
+[System.Serializable]
+public class FoodDataClass
+{
+    public int _stageId;
+	public string _name;
+    public string _type;
+    public int _baseUpgradeCost;
+    public int _baseFoodPrice;
+    public string _desc;
+    public int _unlockAt;
+}
