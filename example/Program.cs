@@ -1,14 +1,28 @@
+using System;
 using UnityEngine;
 
 /// <summary>
-/// The start: starts the engine's scene and runs a frame.
+/// The start: builds the scene and reads the player's commands from standard input, one a line.
 /// </summary>
 public static class Program
 {
     public static int Main(string[] args)
     {
-        Engine.StartScene();
-        Engine.Frame();
+        int? seed = null;
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--seed" && i + 1 < args.Length)
+            {
+                seed = int.Parse(args[++i]);
+            }
+        }
+        Host host = Host.Start(seed);
+        string line;
+        while (!host.Quit && (line = Console.ReadLine()) != null)
+        {
+            Console.WriteLine("> " + line);
+            host.Run(line);
+        }
         return 0;
     }
 }

@@ -161,7 +161,7 @@ public class UIShop : MonoBehaviour {
     public void BackButton()
     {
         AudioManager.Play("sfxButtonBack");
-        EventManager.ChangeGameSceneMethod(GAME_SCENE.STAGE_SELECTION);
+        GameController.Instance.ChangeScene(GAME_SCENE.STAGE_SELECTION);
     }
 
     /// <summary>

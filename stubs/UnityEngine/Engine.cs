@@ -20,6 +20,7 @@ namespace UnityEngine
         static List<Func<bool>> _tickers = new List<Func<bool>>();
         static Dictionary<(Type, string), MethodInfo[]> _methods = new Dictionary<(Type, string), MethodInfo[]>();
         static bool _sceneStarted;
+        static List<Object> _pendingDestroy = new List<Object>();
 
         internal static void Register(GameObject go)
         {
@@ -172,7 +173,28 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// As in the engine, the object goes at the end of the frame (or of the host's command),
+        /// so the handlers still running on it this frame can finish.
+        /// </summary>
         public static void Destroy(Object obj)
+        {
+            if (obj && !_pendingDestroy.Contains(obj))
+            {
+                _pendingDestroy.Add(obj);
+            }
+        }
+
+        public static void FlushDestroyed()
+        {
+            foreach (Object obj in _pendingDestroy.ToList())
+            {
+                DestroyNow(obj);
+            }
+            _pendingDestroy.Clear();
+        }
+
+        static void DestroyNow(Object obj)
         {
             if (!obj)
             {
@@ -236,6 +258,7 @@ namespace UnityEngine
             }
             Each("LateUpdate");
             Input.EndFrame();
+            FlushDestroyed();
         }
 
         static void RunStarts()
@@ -502,7 +525,7 @@ namespace UnityEngine
                         ? Delegate.CreateDelegate(part.GetType(), target, part.Method)
                         : part).ToArray());
             }
-            if (value.GetType().IsSerializable)
+            if (value.GetType().IsDefined(typeof(SerializableAttribute), false))
             {
                 object copy = Activator.CreateInstance(value.GetType(), true);
                 for (Type t = value.GetType(); t != null; t = t.BaseType)
