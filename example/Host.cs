@@ -41,7 +41,20 @@ public class Host
         {
             return;
         }
-        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        try
+        {
+            Execute(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+        }
+        catch (Exception e)
+        {
+            // As in the engine, a script's exception is logged and the game goes on.
+            Console.WriteLine("exception: " + (e.InnerException ?? e).GetType().Name + ": " + (e.InnerException ?? e).Message);
+        }
+        Engine.FlushDestroyed();
+    }
+
+    void Execute(string[] words)
+    {
         switch (words[0])
         {
             case "click" when words.Length == 2:
@@ -61,10 +74,9 @@ public class Host
                 Console.Write(Show(words.Length > 1 ? words[1] : null));
                 break;
             default:
-                Console.WriteLine("unknown command: " + line + " (click PATH, drag FROM TO, key escape, wait SECONDS, show [PATH])");
+                Console.WriteLine("unknown command: " + string.Join(" ", words) + " (click PATH, drag FROM TO, key escape, wait SECONDS, show [PATH])");
                 break;
         }
-        Engine.FlushDestroyed();
     }
 
     public void Wait(float seconds)

@@ -59,6 +59,7 @@ public class DrinkSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
                 AudioManager.Play("sfxIngameGlassReturn");
                 _drinkBeingDragged.transform.position = startPosition;
                 _drinkBeingDragged.Recycle();
+                _drinkBeingDragged = null;
             }
         }
     }

@@ -256,6 +256,7 @@ public class FoodSlot : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
                 AudioManager.Play("sfxIngameReturnItem");
                 _foodBeingDragged.transform.position = startPosition;
                 _foodBeingDragged.Recycle();
+                _foodBeingDragged = null;
 
                 _anim.SetTrigger("IsFinish");
                 _grabFood = false;

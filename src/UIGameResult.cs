@@ -66,7 +66,7 @@ public class UIGameResult : MonoBehaviour
         // The three-star bonus is credited as soon as the screen is enabled.
         if(StageManager.Instance._starCollect >= 3)
         {
-            EventManager.AddCoinMethod(_goldReward);
+            GameDataManager.UpdateGold(_goldReward);
         }
 
         _doubleCoinReward.SetActive(false);

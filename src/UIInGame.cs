@@ -61,8 +61,8 @@ public class UIInGame : MonoBehaviour
     public void ButtonResume()
     {
         AudioManager.Play("sfxButtonOK");
-        GameController.Instance._curScene = GAME_SCENE.GAME;
-        GameController.CurScene = GAME_SCENE.GAME;
+        GameController.Instance._curScene = GAME_SCENE.INGAME;
+        GameController.CurScene = GAME_SCENE.INGAME;
         UIMenu.Instance._gamePause.SetActive(false);
     }
 

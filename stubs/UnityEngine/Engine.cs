@@ -335,19 +335,24 @@ namespace UnityEngine
         /// <summary>
         /// Calls every method of that name on the component's type and its bases, public or not.
         /// </summary>
+        /// <remarks>
+        /// As in the engine, an exception is logged and the other components still run.
+        /// </remarks>
         internal static void Call(Component c, string name, object arg = null, bool withArg = false)
         {
             foreach (MethodInfo m in Methods(c.GetType(), name))
             {
                 ParameterInfo[] ps = m.GetParameters();
-                if (ps.Length == 0)
+                if (ps.Length == 0 || (ps.Length == 1 && withArg))
                 {
-                    m.Invoke(c, null);
-                    return;
-                }
-                if (ps.Length == 1 && withArg)
-                {
-                    m.Invoke(c, new[] { arg });
+                    try
+                    {
+                        m.Invoke(c, ps.Length == 0 ? null : new[] { arg });
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        Console.WriteLine("exception: " + e.InnerException.GetType().Name + " in " + c.GetType().Name + "." + name + ": " + e.InnerException.Message);
+                    }
                     return;
                 }
             }
