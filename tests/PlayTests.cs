@@ -9,10 +9,10 @@ public class PlayTests
 {
     const string Kitchen = "Canvas/InGame/";
 
-    static GameSession StartStage(int stage = 1, int seed = 1)
+    static GameSession StartStage(GameSession restartOf = null)
     {
-        GameSession game = new GameSession(seed).ToStageSelect();
-        game.Run("click Canvas/StageSelect/Stages/#" + (stage - 1), "click Canvas/StageConfirm/Start");
+        GameSession game = (restartOf != null ? restartOf.Restart() : new GameSession()).ToStageSelect();
+        game.Run("click Canvas/StageSelect/Stages/#0", "click Canvas/StageConfirm/Start");
         return game;
     }
 
@@ -137,5 +137,99 @@ public class PlayTests
         Assert.False(ES2.Exists("StageSaveData_stageUnlock_01"));
         game.Run("click Canvas/Result/Next");
         Assert.True(game.Shown("Canvas/Shop"));
+    }
+
+    [Fact]
+    public void TheTutorialHandShowsEachStepOnStageOneAndHidesAtTheEnd()
+    {
+        using GameSession game = StartStage();
+        game.Run("wait 0.5");
+        Transform hand = Host.Find(Kitchen + "Tutorial/Hand").transform;
+        Assert.True(game.Shown(Kitchen + "Tutorial/Hand"));
+        Assert.Equal(Host.Find(Kitchen + "Stove").transform.position, hand.position);
+        for (int i = 0; i < 5; i++)
+        {
+            game.Run("drag " + Kitchen + "Stove " + Kitchen + "Desks/Desk1/Bowl");
+        }
+        game.Run("click " + Kitchen + "Stove");
+        Assert.False(game.Shown(Kitchen + "Tutorial/Hand"));
+        game.Run("wait 7.5");
+        Assert.True(game.Shown(Kitchen + "Tutorial/Hand"));
+        Assert.Equal("boiled-noodles", Host.Find(Kitchen + "Tutorial/Hand/Carry").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        game.Run("wait 3.2");
+        Assert.Equal(Host.Find(Kitchen + "Desks/Desk0").transform.position, hand.position);
+        game.Run("drag " + Kitchen + "Stove " + Kitchen + "Desks/Desk0/Bowl");
+        Assert.Equal("fried-egg", Host.Find(Kitchen + "Tutorial/Hand/Carry").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        game.Run("drag " + Kitchen + "Toppings/Topping0 " + Kitchen + "Desks/Desk0/Bowl");
+        Assert.Equal("bowl", Host.Find(Kitchen + "Tutorial/Hand/Carry").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        game.Run("drag " + Kitchen + "Desks/Desk0/Bowl " + Kitchen + "Seats/Seat0");
+        Assert.Equal(Host.Find(Kitchen + "Seats/Seat0/Coin").transform.position, hand.position);
+        Assert.Equal("SetTap", Host.Find(Kitchen + "Tutorial").GetComponent<Animator>()._lastTrigger);
+        game.Run("click " + Kitchen + "Seats/Seat0/Coin");
+        Assert.False(game.Shown(Kitchen + "Tutorial/Hand"));
+        Assert.Equal(7, Host.Find(Kitchen + "Tutorial").GetComponent<UITutorial>()._tutorialId);
+    }
+
+    [Fact]
+    public void PauseStopsTheTimerResumeRunsItAndExitKeepsTheCoins()
+    {
+        using GameSession game = StartStage();
+        game.Run("wait 0.5", "drag " + Kitchen + "Stove " + Kitchen + "Desks/Desk0/Bowl", "drag " + Kitchen + "Toppings/Topping0 " + Kitchen + "Desks/Desk0/Bowl",
+            "drag " + Kitchen + "Desks/Desk0/Bowl " + Kitchen + "Seats/Seat0", "click " + Kitchen + "Seats/Seat0/Coin");
+        game.Run("click Canvas/InGameUI/Pause");
+        float time = StageManager.Instance._time;
+        game.Run("wait 5");
+        Assert.True(game.Shown("Canvas/Pause/Resume"));
+        Assert.Equal(time, StageManager.Instance._time);
+        game.Run("click Canvas/Pause/Resume", "wait 1");
+        Assert.False(game.Shown("Canvas/Pause"));
+        Assert.Equal(time - 1, StageManager.Instance._time, 1);
+        game.Run("key escape", "wait 1");
+        Assert.True(game.Shown("Canvas/Pause"));
+        Assert.Equal(time - 1, StageManager.Instance._time, 1);
+        game.Run("key escape", "wait 1");
+        Assert.Equal(time - 2, StageManager.Instance._time, 1);
+        game.Run("click Canvas/InGameUI/Pause", "click Canvas/Pause/Exit");
+        Assert.True(game.Shown("Canvas/StageSelect"));
+        Assert.False(game.Shown("Canvas/InGame"));
+        Assert.Equal(15, GameDataManager.TotalCoinCollect);
+    }
+
+    [Fact]
+    public void TheFifthWinOpensTheReviewAndItsLinksReturnToTheConfirm()
+    {
+        using GameSession first = new GameSession();
+        PlayerPrefs.SetInt("TotalGameWin", 4);
+        using GameSession game = StartStage(first);
+        ServeUntilTheStageEnds(game);
+        game.Run("wait 6", "click Canvas/Result/Next");
+        Assert.True(game.Shown("Canvas/Review"));
+        Assert.Contains("open url: https://play.google.com/store/apps/details?id=", game.Run("click Canvas/Review/RateUs"));
+        Assert.False(game.Shown("Canvas/Review"));
+        Assert.True(game.Shown("Canvas/StageConfirm"));
+        GameController.Instance.ChangeScene(GAME_SCENE.REVIEW);
+        Assert.Contains("open url: https://feedback.example/forms/tebakan", game.Run("click Canvas/Review/Feedback"));
+        Assert.True(game.Shown("Canvas/StageConfirm"));
+        GameController.Instance.ChangeScene(GAME_SCENE.REVIEW);
+        string mail = game.Run("click Canvas/Review/Email");
+        Assert.Contains("open url: mailto:support@studio.example?subject=", mail);
+        Assert.Contains("%20Model%3A%20", mail);
+        Assert.Contains(System.Net.WebUtility.UrlEncode(SystemInfo.deviceName), mail);
+        Assert.Equal(GAME_SCENE.STAGE_CONFIRM, GameController.CurScene);
+    }
+
+    [Fact]
+    public void TheShelfTakesOneBowlASlotAndListsWhatItHolds()
+    {
+        using GameSession game = StartStage();
+        game.Run("wait 0.1");
+        Assert.Equal(" - ", game.Text(Kitchen + "Shelf/Text"));
+        game.Run("drag " + Kitchen + "Desks/Desk0/Bowl " + Kitchen + "Shelf/Slots/Slot0");
+        Assert.Equal(" - Bowl - ", game.Text(Kitchen + "Shelf/Text"));
+        game.Run("drag " + Kitchen + "Desks/Desk1/Bowl " + Kitchen + "Shelf/Slots/Slot0");
+        Assert.Equal(1, Host.Find(Kitchen + "Shelf/Slots/Slot0").transform.childCount);
+        Assert.True(game.Shown(Kitchen + "DragLayer/Bowl"));
+        game.Run("drag " + Kitchen + "DragLayer/Bowl " + Kitchen + "Shelf/Slots/Slot2");
+        Assert.Equal(" - Bowl - Bowl - ", game.Text(Kitchen + "Shelf/Text"));
     }
 }
