@@ -8,6 +8,11 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        if (args.Length > 0 && args[0] == "zapr")
+        {
+            ZaprExample.Run();
+            return 0;
+        }
         int? seed = null;
         for (int i = 0; i < args.Length; i++)
         {

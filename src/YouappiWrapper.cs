@@ -191,6 +191,7 @@ public class YouappiWrapper : MonoBehaviour
         {
             _tDebug.text = _tDebug.text + "## Rewarded video loaded successfully " + "\n";
             _youappiRewardedAdsReady = true;
+            EventManager.YouAppiRewardedAdsReadyMethod();
         };
 
         rewardedVideoAd.LoadFailure += (object sender, YouAPPiSDK.Api.ErrorEventArgs AdUnitEventArg) =>

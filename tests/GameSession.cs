@@ -53,6 +53,16 @@ public sealed class GameSession : IDisposable
     }
 
     /// <summary>
+    /// Runs a direct call into the game and returns what it printed.
+    /// </summary>
+    public string Call(Action action)
+    {
+        int start = _output.GetStringBuilder().Length;
+        action();
+        return _output.ToString().Substring(start);
+    }
+
+    /// <summary>
     /// Plays the intro and opens the stage select, as after a first start.
     /// </summary>
     public GameSession ToStageSelect()
