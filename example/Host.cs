@@ -158,7 +158,6 @@ public class Host
         PointerEventData data = new PointerEventData();
         ExecuteEvents.ExecuteHierarchy<IBeginDragHandler>(from, data, (h, d) => h.OnBeginDrag((PointerEventData)d));
         Input.mousePosition = to.transform.position;
-        data.position = Input.mousePosition;
         ExecuteEvents.ExecuteHierarchy<IDragHandler>(from, data, (h, d) => h.OnDrag((PointerEventData)d));
         ExecuteEvents.ExecuteHierarchy<IDropHandler>(to, data, (h, d) => h.OnDrop((PointerEventData)d));
         ExecuteEvents.ExecuteHierarchy<IEndDragHandler>(from, data, (h, d) => h.OnEndDrag((PointerEventData)d));

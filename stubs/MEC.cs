@@ -7,8 +7,6 @@ namespace MEC
 {
     public static class Timing
     {
-        public static float LocalTime { get { return Time.time; } }
-
         public static float WaitForSeconds(float seconds)
         {
             return Time.time + seconds;

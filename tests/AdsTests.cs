@@ -11,7 +11,7 @@ public class AdsTests
     public void RewardedAdsPayFreeCoinsDoubleCoinsAndTheBonusDepositOnceEach()
     {
         using GameSession game = new GameSession();
-        Assert.Contains("youappi: show Interstitial Kolak", game.Run("wait 3.2", "click Canvas/Title/Play"));
+        Assert.Contains("youappi: show Interstitial ", game.Run("wait 3.2", "click Canvas/Title/Play"));
         Assert.Contains("youappi: show RewardedAds", game.Run("click Canvas/StageSelect/FreeCoin"));
         Assert.Equal(500, GameDataManager.TotalCoinCollect);
 

@@ -102,6 +102,10 @@ public class MenuTests
         Assert.True(game.Shown("Canvas/Achievement/Ending"));
         Assert.Single(output.Split('\n'), l => l.StartsWith("analytics: AchievementCompleteUmrah"));
         Assert.DoesNotContain("analytics", game.Run("click Canvas/Achievement/Confirm/Close"));
+
+        using GameSession next = game.Restart().ToStageSelect();
+        next.Run("click Canvas/StageSelect/Savings");
+        Assert.Equal("10000000/10000000", next.Text("Canvas/Achievement/ProgressText"));
     }
 
     [Fact]

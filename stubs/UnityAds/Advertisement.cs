@@ -20,8 +20,6 @@ namespace UnityEngine.Advertisements
     {
         static bool _initialized;
 
-        public static bool isInitialized { get { return _initialized; } }
-
         public static void Initialize(string gameId, bool testMode = false)
         {
             _initialized = true;

@@ -313,14 +313,6 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (Coroutine co in _coroutines.Where(c => c._owner == (Object)owner))
-            {
-                co._done = true;
-            }
-        }
-
         static void Step(Coroutine co)
         {
             if (!co._owner || !IsLive(co._owner.gameObject) || !co._routine.MoveNext())
@@ -417,7 +409,7 @@ namespace UnityEngine
         /// original hierarchy, also inside arrays, lists, serializable classes and delegates, point
         /// to the clone's copies.
         /// </summary>
-        internal static T Instantiate<T>(T original, Transform parent) where T : Object
+        internal static T Instantiate<T>(T original) where T : Object
         {
             GameObject source = original is Component oc ? oc.gameObject : (GameObject)(Object)original;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -432,11 +424,6 @@ namespace UnityEngine
                         ((Behaviour)pair.Value)._enabled = fromBehaviour._enabled;
                     }
                 }
-            }
-            if (!(parent is null))
-            {
-                clone.transform._parent = parent;
-                parent._children.Add(clone.transform);
             }
             LiveChanged(clone, false);
             return (T)map[original];

@@ -107,7 +107,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector3 position;
     }
 
     public static class ExecuteEvents
