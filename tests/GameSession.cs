@@ -17,6 +17,7 @@ public sealed class GameSession : IDisposable
 {
     static readonly TextWriter ConsoleOut = Console.Out;
     readonly StringWriter _output = new StringWriter();
+    readonly bool _ownsFolder;
     public readonly string SaveFolder;
     public readonly Host Host;
 
@@ -24,6 +25,7 @@ public sealed class GameSession : IDisposable
     {
         ResetStatics(typeof(GameController).Assembly);
         ResetStatics(typeof(Host).Assembly);
+        _ownsFolder = saveFolder == null;
         SaveFolder = saveFolder ?? Directory.CreateTempSubdirectory("game-test-").FullName;
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveFolder);
         Console.SetOut(_output);
@@ -84,9 +86,16 @@ public sealed class GameSession : IDisposable
         return go && go.activeInHierarchy;
     }
 
+    /// <summary>
+    /// The session that made the save folder removes it; restarts are disposed before it.
+    /// </summary>
     public void Dispose()
     {
         Console.SetOut(ConsoleOut);
+        if (_ownsFolder && Directory.Exists(SaveFolder))
+        {
+            Directory.Delete(SaveFolder, true);
+        }
     }
 
     static void ResetStatics(Assembly assembly)
