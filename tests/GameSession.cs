@@ -73,6 +73,15 @@ public sealed class GameSession : IDisposable
         return this;
     }
 
+    /// <summary>
+    /// From the stage select, starts stage 1.
+    /// </summary>
+    public GameSession StartStageOne()
+    {
+        ToStageSelect().Run("click Canvas/StageSelect/Stages/#0", "click Canvas/StageConfirm/Start");
+        return this;
+    }
+
     public string Text(string path)
     {
         GameObject go = Host.Find(path);

@@ -11,9 +11,7 @@ public class PlayRuleTests
 
     static GameSession StartStageOne()
     {
-        GameSession game = new GameSession().ToStageSelect();
-        game.Run("click Canvas/StageSelect/Stages/#0", "click Canvas/StageConfirm/Start");
-        return game;
+        return new GameSession().StartStageOne();
     }
 
     [Fact]

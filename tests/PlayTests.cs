@@ -11,9 +11,7 @@ public class PlayTests
 
     static GameSession StartStage(GameSession restartOf = null)
     {
-        GameSession game = (restartOf != null ? restartOf.Restart() : new GameSession()).ToStageSelect();
-        game.Run("click Canvas/StageSelect/Stages/#0", "click Canvas/StageConfirm/Start");
-        return game;
+        return (restartOf != null ? restartOf.Restart() : new GameSession()).StartStageOne();
     }
 
     /// <summary>

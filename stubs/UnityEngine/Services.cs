@@ -75,45 +75,23 @@ namespace UnityEngine
     /// </summary>
     public static class PlayerPrefs
     {
-        static Dictionary<string, int> _values;
-
-        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
-
-        static Dictionary<string, int> Values
-        {
-            get
-            {
-                if (_values == null)
-                {
-                    _values = new Dictionary<string, int>();
-                    if (File.Exists(FilePath))
-                    {
-                        foreach (string line in File.ReadAllLines(FilePath).Where(l => l.Contains('\t')))
-                        {
-                            string[] parts = line.Split('\t');
-                            _values[parts[0]] = int.Parse(parts[1], CultureInfo.InvariantCulture);
-                        }
-                    }
-                }
-                return _values;
-            }
-        }
+        static KeyValueFile _file = new KeyValueFile("PlayerPrefs.txt");
 
         public static int GetInt(string key, int defaultValue = 0)
         {
-            return Values.TryGetValue(key, out int value) ? value : defaultValue;
+            return _file.TryGet(key, out string value) ? int.Parse(value, CultureInfo.InvariantCulture) : defaultValue;
         }
 
         public static void SetInt(string key, int value)
         {
-            Values[key] = value;
-            Save();
+            _file.Set(key, value.ToString(CultureInfo.InvariantCulture));
         }
 
+        /// <summary>
+        /// Every value is written when set, so there is nothing left to write.
+        /// </summary>
         public static void Save()
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllLines(FilePath, Values.Select(p => p.Key + "\t" + p.Value.ToString(CultureInfo.InvariantCulture)));
         }
     }
 
