@@ -14,7 +14,7 @@ public static class SceneBuilder
         "fried-egg", "meatball", "chicken", "shrimp", "tofu", "fish-cake",
         "iced-tea", "lemonade", "orange-juice", "coconut-water", "iced-coffee", "milk-tea", "avocado-juice", "mango-smoothie" };
     static readonly int[] ToppingUnlock = { 1, 2, 3, 5, 7, 9 };
-    static readonly int[] DrinkUnlock = { 1, 1, 2, 3, 4, 5, 6, 7 };
+    static readonly int[] DrinkUnlock = { 1, 1, 2, 3, 4, 5 };
 
     public static void Build()
     {
@@ -70,7 +70,7 @@ public static class SceneBuilder
         Btn("Resume", menu._exitScreen.transform, exit.ResumeGame);
 
         menu._UIGold = Obj("Gold", c, 0, 500);
-        menu._UIGold.AddComponent<UICoin>()._tCoin = Tmp("Amount", menu._UIGold.transform);
+        canvas.AddComponent<UICoin>()._tCoin = Tmp("Amount", menu._UIGold.transform);
 
         BuildStageSelect(menu, stageSelect, items);
         BuildStageConfirm(menu, confirm);
@@ -211,6 +211,7 @@ public static class SceneBuilder
         stove._cookTimeImage = Obj("Timer", stoveObject.transform);
         stove._cookTimeGauge = Img("Gauge", stove._cookTimeImage.transform);
         stove._santan = Img("Broth", stoveObject.transform).transform;
+        Obj("Ladle", stoveObject.transform, 40, 0).AddComponent<UpdatePivot>()._pivot = stove._santan;
 
         // The topping and drink stations, shown once unlocked.
         UIInGameStations stations = new UIInGameStations();

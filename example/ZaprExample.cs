@@ -47,6 +47,7 @@ public class ZaprExample : IZaprInterstitialAdListener, IZaprVideoAdListener, IZ
         ZaprRewardedVideoAdPlugin rewarded = rewardedObject.AddComponent<ZaprRewardedVideoAdPlugin>();
         rewarded.setTestModeEnabled(true);
         rewarded.setAdStatusListener(listener);
+        rewarded.showVideoAd();
         rewarded.loadVideoAd("rewarded-unit", listener);
         rewarded.showVideoAd();
         rewarded.destroy();

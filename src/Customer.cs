@@ -40,6 +40,18 @@ public class Customer : MonoBehaviour, IDropHandler
         _coinValue = 0;
         _coin.SetActive(false);
         _customerImage.enabled = false;
+        DropOwedParts();
+    }
+
+    /// <summary>
+    /// An order may leave a drink slot as it was, so a customer who goes unserved, or is still
+    /// waiting when the seats are cleared, takes the drinks still owed with them.
+    /// </summary>
+    void DropOwedParts()
+    {
+        _request._drinkItem = FOOD_TYPE.NONE;
+        _request._drinkItem2 = FOOD_TYPE.NONE;
+        _request._drinkItem3 = FOOD_TYPE.NONE;
     }
 
     public void Arrive(float patience)
@@ -66,6 +78,7 @@ public class Customer : MonoBehaviour, IDropHandler
             _isWaiting = false;
             _customerImage.enabled = false;
             AudioManager.Play("sfxCustomerLeave");
+            DropOwedParts();
             EventManager.CustomerEndRequestMethod(_seatId, CUSTOMER_STATE.UNSERVED);
         }
     }

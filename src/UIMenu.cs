@@ -64,6 +64,10 @@ public class UIMenu : MonoBehaviour
     public void Cit()
     {
         GameDataManager.Instance.CitActive();
+        for (int i = 0; i < GameContentManager.Instance._items.Count; i++)
+        {
+            EventManager.UpdateStageButtonMethod(i);
+        }
     }
 
     /// <summary>

@@ -119,6 +119,7 @@ public class AdsTests
         Assert.Equal(new[] { "video ready", "video started", "video finished", "video closed" }, callbacks.Skip(6).Take(4));
         Assert.Equal(new[] { "rewarded video ready", "rewarded video started", "rewarded video finished", "rewarded video gratified coins 10", "rewarded video closed" },
             callbacks.Skip(11));
+        Assert.Equal(2, output.Split('\n').Count(l => l.EndsWith("ZaprRewardedVideoPlugin.showVideoAd()")));
         Assert.Contains("ZaprDataSdkPlugin.start(com.unity3d.player.UnityPlayerActivity)", output);
         Assert.Contains("ZaprDataSdkPlugin.killSdk(", output);
         Assert.Contains("ZaprInterstitialPlugin.setUserInfo(25, female)", output);

@@ -154,6 +154,7 @@ public class MenuTests
         using GameSession game = new GameSession().ToStageSelect();
         game.Run("click Canvas/StageSelect/Cheat");
         Assert.Equal("100,763,464", game.Text("Canvas/Gold/Amount"));
+        Assert.DoesNotContain("stage-locked", game.Run("show Canvas/StageSelect/Stages"));
 
         using GameSession next = game.Restart().ToStageSelect();
         string shown = next.Run("show Canvas/StageSelect/Stages");
@@ -164,15 +165,10 @@ public class MenuTests
     }
 
     [Fact]
-    public void UpdatePivotKeepsAnObjectLevelWithItsPivot()
+    public void UpdatePivotKeepsTheLadleLevelWithTheBrothAsPortionsAreTaken()
     {
-        using GameSession game = new GameSession();
-        GameObject pivot = new GameObject("Pivot");
-        GameObject follower = new GameObject("Follower");
-        follower.transform.position = new Vector3(5, 1, 0);
-        follower.AddComponent<UpdatePivot>()._pivot = pivot.transform;
-        pivot.transform.position = new Vector3(-3, 42, 0);
-        game.Run("wait 0.1");
-        Assert.Equal(new Vector3(5, 42, 0), follower.transform.position);
+        using GameSession game = new GameSession().StartStageOne();
+        game.Run("wait 0.5", "drag Canvas/InGame/Stove Canvas/InGame/Desks/Desk0/Bowl", "wait 0.1");
+        Assert.Equal(new Vector3(40, -24, 0), Host.Find("Canvas/InGame/Stove/Ladle").transform.localPosition);
     }
 }

@@ -119,6 +119,24 @@ public class PlayRuleTests
     }
 
     [Fact]
+    public void ACustomerWhoLeavesUnservedTakesTheDrinksStillOwed()
+    {
+        using GameSession game = StartStageOne();
+        game.Run("wait 0.5");
+        Customer seat = CustomerManager.Instance._seats[0];
+        seat._request._drinkItem2 = (FOOD_TYPE)13;
+        game.Run("wait 10");
+        // The next customer at seat 0 gets the tutorial order, which sets no drinks.
+        CustomerManager._customerId = 0;
+        game.Run("wait 30");
+        Assert.Equal(4, CustomerManager.Instance._wave);
+        Assert.Equal(new[] { 1, 0, 0, 0, 0, 0 }, seat._request._toppings);
+        game.Run("drag " + Kitchen + "Stove " + Kitchen + "Desks/Desk0/Bowl", "drag " + Kitchen + "Toppings/Topping0 " + Kitchen + "Desks/Desk0/Bowl",
+            "drag " + Kitchen + "Desks/Desk0/Bowl " + Kitchen + "Seats/Seat0");
+        Assert.True(game.Shown(Kitchen + "Seats/Seat0/Coin"));
+    }
+
+    [Fact]
     public void AtTimeUpNoOneNewComesAndTheStageEndsOnceTheWaitingHaveLeft()
     {
         using GameSession game = StartStageOne();

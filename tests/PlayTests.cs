@@ -122,6 +122,8 @@ public class PlayTests
         game.Run("click Canvas/Result/Next");
         Assert.True(game.Shown("Canvas/StageConfirm"));
         Assert.Equal("STAGE 2", game.Text("Canvas/StageConfirm/Stage"));
+        game.Run("click Canvas/StageConfirm/Back");
+        Assert.Equal("193", game.Text("Canvas/Gold/Amount"));
     }
 
     [Fact]
@@ -229,5 +231,11 @@ public class PlayTests
         Assert.True(game.Shown(Kitchen + "DragLayer/Bowl"));
         game.Run("drag " + Kitchen + "DragLayer/Bowl " + Kitchen + "Shelf/Slots/Slot2");
         Assert.Equal(" - Bowl - Bowl - ", game.Text(Kitchen + "Shelf/Text"));
+
+        Assert.Contains("exception: ", game.Run("drag " + Kitchen + "Toppings/Topping0 " + Kitchen + "Shelf/Slots/Slot1"));
+        game.Run("drag " + Kitchen + "Stove " + Kitchen + "Desks/Desk2/Bowl");
+        ServeItem bowl = Host.Find(Kitchen + "Desks/Desk2/Bowl").GetComponent<ServeItem>();
+        Assert.True(bowl._isBaseFoodActive);
+        Assert.All(bowl._topping, t => Assert.Equal(FOOD_TYPE.NONE, t));
     }
 }

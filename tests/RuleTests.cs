@@ -54,7 +54,7 @@ public class RuleTests
         Assert.All(content._items, stage => Assert.Equal(stage._star1, stage._goal));
         Assert.Equal(new[] { 90, 5, 30, 60, 90, 100 }, new[] { content._items[0]._time, content._items[0]._wave, content._items[0]._star1, content._items[0]._star2, content._items[0]._star3, content._items[0]._gold_reward });
         Assert.Equal(StageManager.Instance._toppingUnlock, content._foodDataItems.Skip(1).Select(f => f._unlockAt));
-        Assert.Equal(StageManager.Instance._drinkUnlock, content._drinkDataItems.Select(d => d._unlockAt));
+        Assert.Equal(StageManager.Instance._drinkUnlock.Concat(new[] { 1, 1 }), content._drinkDataItems.Select(d => d._unlockAt));
         Assert.Equal(11, content._toolsDataItems[0]._effectLevels.Count);
         Assert.Equal(4.2f, content._toolsDataItems[0]._effectLevels[3]);
         Assert.Contains("[x]", content._toolsDataItems[5]._desc);

@@ -79,7 +79,7 @@ namespace UnityEngine
 
         void Send(string method, string message)
         {
-            GameObject target = GameObject.Find(_callbackObject);
+            GameObject target = _callbackObject == null ? null : GameObject.Find(_callbackObject);
             if (target)
             {
                 target.SendMessage(method, message);

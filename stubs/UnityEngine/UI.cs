@@ -114,7 +114,8 @@ namespace UnityEngine.EventSystems
         public delegate void EventFunction<T>(T handler, BaseEventData eventData);
 
         /// <summary>
-        /// Calls the handlers of that interface on the object; false when it has none.
+        /// Calls the handlers of that interface on the object; false when it has none. A handler's
+        /// exception is printed and the event goes on, as in the engine.
         /// </summary>
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
@@ -123,7 +124,14 @@ namespace UnityEngine.EventSystems
             {
                 if (!(handler is Behaviour b) || b.isActiveAndEnabled)
                 {
-                    functor(handler, eventData);
+                    try
+                    {
+                        functor(handler, eventData);
+                    }
+                    catch (System.Exception e)
+                    {
+                        System.Console.WriteLine("exception: " + e.GetType().Name + " in " + handler.GetType().Name + "." + typeof(T).Name + ": " + e.Message);
+                    }
                 }
             }
             return handlers.Length > 0;
