@@ -44,8 +44,8 @@ public class Customer : MonoBehaviour, IDropHandler
     }
 
     /// <summary>
-    /// An order may leave a drink slot as it was, so a customer who goes unserved, or is still
-    /// waiting when the seats are cleared, takes the drinks still owed with them.
+    /// The tutorial order sets no drinks, so a customer who goes unserved, or is still waiting when
+    /// the seats are cleared, takes the drinks still owed with them.
     /// </summary>
     void DropOwedParts()
     {

@@ -147,8 +147,7 @@ public class FoodItemRequest : MonoBehaviour
     {
         if (id == _slotId)
         {
-            // The upper bound is maxValue rather than 1; fillAmount clamps to 0 to 1 anyway.
-            _gauge.fillAmount = Mathf.Clamp(value / maxValue, 0, maxValue);
+            _gauge.fillAmount = Mathf.Clamp(value / maxValue, 0, 1);
         }
     }
 
@@ -341,8 +340,12 @@ public class FoodItemRequest : MonoBehaviour
             roll = 500;
         }
 
-        // Below 300 (30%) no drink is wanted, and _drinkItem2 and _drinkItem3 keep their earlier
-        // values.
+        // Every slot starts empty, so nothing an earlier customer still owed carries over.
+        _drinkItem = FOOD_TYPE.NONE;
+        _drinkItem2 = FOOD_TYPE.NONE;
+        _drinkItem3 = FOOD_TYPE.NONE;
+
+        // Below 300 (30%) no drink is wanted.
         if (roll < 300)
         {
             _drinkItem = FOOD_TYPE.NONE;

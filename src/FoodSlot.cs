@@ -155,9 +155,7 @@ public class FoodSlot : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
         if (_cookPhase == COOK_TYPE.COOKING)
         {
             _cookTime += Time.deltaTime;
-            // Because the ratio is at most 1 once cooking ends, the upper clamp only matters if
-            // _cookTimeMax is below 1.
-            _cookTimeGauge.fillAmount = Mathf.Clamp(_cookTime / _cookTimeMax, 0.0f, _cookTimeMax);
+            _cookTimeGauge.fillAmount = Mathf.Clamp(_cookTime / _cookTimeMax, 0.0f, 1.0f);
 
             if (_cookTime >= _cookTimeMax)
             {

@@ -51,8 +51,7 @@ public class GameDataManager : MonoBehaviour
 
     public void CitActive()
     {
-        // The cheat marks all 200 stage slots as cleared and saves them. Calling LoadGameData
-        // again then appends 200 more entries, since the lists are not cleared first.
+        // The cheat marks all 200 stage slots as cleared and saves them, then reloads the save.
         for (int i = 1 * 200, j = 0; j < i; j++)
         {
             _stageSaveDataList[j]._isUnlocked = true;
@@ -98,13 +97,18 @@ public class GameDataManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Appends to the lists without clearing them, so it must only run once on empty lists. Missing
+    /// Refills the lists from the save, so a second load replaces what the first one read. Missing
     /// keys are written with defaults so that later plain Load calls succeed.
     /// </summary>
     public void LoadGameData()
     {
         int i = 0;
         int j = 1 * 200;
+        _stageSaveDataList.Clear();
+        _ingrediendtUpgradeLevel.Clear();
+        _drinkUpgradeLevel.Clear();
+        _toolsUpgradeLevel.Clear();
+        _achievementSaveDataList.Clear();
 
         // Load total coin
         if (ES2.Exists("TotalCoinCollect"))

@@ -43,9 +43,8 @@ public class UIAchievement : MonoBehaviour
 		_ending.SetActive(false);
 		_confirmTabung.SetActive(false);
 
-		// Lerp with t = _progress, which is clamped to 0..1, so any saved progress of 1 or more
-		// gives the full goal; the clamp below then keeps the bar fill within 0..1.
-		float progress = Mathf.Lerp(0, GameContentManager.Instance._achievementDataItems[_achievementTargetId]._goal, GameContentManager.Instance._achievementDataItems[_achievementTargetId]._progress);
+		// The share of the goal saved so far; the clamp below keeps the bar fill within 0..1.
+		float progress = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._progress / GameContentManager.Instance._achievementDataItems[_achievementTargetId]._goal;
 		Debug.Log("Progress " + progress);
 
 		_progressBar.fillAmount = Mathf.Clamp(progress, 0, 1);
@@ -413,9 +412,9 @@ public class UIAchievement : MonoBehaviour
 			_progressTextMicro.text = Mathf.Round(tempProgressNow) + " / " + goalMicro;
 			_progressBarMicro.fillAmount = microNormal;
 
-			// Counts the displayed total down to 0; this is display only and matches the
-			// ButtonTabung case.
-			countCoinNow = Mathf.Lerp(totalMoney, 0, t);
+			// Counts the displayed total down to the gold left, which the coin deposit lowers right
+			// after this first step and the ad bonus leaves as it was.
+			countCoinNow = Mathf.Lerp(totalMoney, GameDataManager.GetTotalGoldCollected(), t);
 			_tJumlahTabung.text = Mathf.Round(countCoinNow).ToString();
 
 			yield return Yielders.Get(shortWait);

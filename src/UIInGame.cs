@@ -108,9 +108,9 @@ public class UIInGame : MonoBehaviour
 
     private void EventManager_OnUpdateUITimeEvent(float value)
     {
-        // Negative time is shown as 00:00; e.g. 125.6 shows 02:06, because the seconds value is
-        // rounded by the format.
-        value = Mathf.Clamp(value, 0, 100000);
+        // Negative time is shown as 00:00; e.g. 125.6 shows 02:06 and 59.6 shows 01:00, because the
+        // time is rounded to whole seconds before it is split.
+        value = Mathf.Clamp(Mathf.Round(value), 0, 100000);
 
         float min = Mathf.Floor(value / 60);
         float seconds = value % 60;
@@ -124,7 +124,7 @@ public class UIInGame : MonoBehaviour
     private void EventManager_OnUpdateUIGoalEvent(double value, double maxValue)
     {
         // A maxValue of 0 yields NaN or infinity; fillAmount itself stays within 0..1.
-        _goalProgress.fillAmount = (float)MathHelper.Clamp(value / maxValue, 0, maxValue);
+        _goalProgress.fillAmount = (float)MathHelper.Clamp(value / maxValue, 0, 1);
     }
 
     private void EventManager_OnUpdateUICoinEvent(double value)

@@ -215,15 +215,15 @@ public class ZaprRewardedVideoAdPlugin : MonoBehaviour
     }
 
     /// <summary>
-    /// Response is "reward|amount"; the amount is parsed with Double.Parse under the current
-    /// culture.
+    /// Response is "reward|amount"; the amount is written with a dot whatever the device's
+    /// language.
     /// </summary>
     private void onZaprRewardVideoAdGratified(String response)
     {
         if (rewardListener != null)
         {
             string[] splittedResponse = response.Split('|');
-            rewardListener.onRewardVideoGratified(splittedResponse[0], Double.Parse(splittedResponse[1]));
+            rewardListener.onRewardVideoGratified(splittedResponse[0], Double.Parse(splittedResponse[1], System.Globalization.CultureInfo.InvariantCulture));
         }
     }
 

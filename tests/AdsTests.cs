@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -131,5 +132,17 @@ public class AdsTests
             game.Call(() => GameObject.Find("ZaprInterstitial").SendMessage("onZaprAdRequestBlocked", "7|no fill")));
         Assert.Contains("listener: rewarded video gratified gems 2.5",
             game.Call(() => GameObject.Find("ZaprRewardedVideo").SendMessage("onZaprRewardVideoAdGratified", "gems|2.5")));
+        // The SDK sends the amount with a dot whatever the device's language.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Contains("listener: rewarded video gratified gems 2,5",
+                game.Call(() => GameObject.Find("ZaprRewardedVideo").SendMessage("onZaprRewardVideoAdGratified", "gems|2.5")));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }

@@ -40,14 +40,24 @@ public class PlayRuleTests
         StageManager.Instance._curStage = 3;
         for (int i = 0; i < 200; i++)
         {
-            balloon._drinkItem = balloon._drinkItem2 = balloon._drinkItem3 = FOOD_TYPE.NONE;
             balloon.SetupRequestedItem();
+            // An order that wants no first drink owes none, whatever the last customer left.
+            Assert.True(balloon._drinkItem != FOOD_TYPE.NONE || balloon._drinkItem2 == FOOD_TYPE.NONE && balloon._drinkItem3 == FOOD_TYPE.NONE);
             Assert.All(balloon._toppings.Skip(3), t => Assert.Equal(0, t));
             Assert.True(balloon._drinkItem == FOOD_TYPE.NONE || (int)balloon._drinkItem < 12 + 4);
             Assert.True(balloon._drinkItem2 != balloon._drinkItem || balloon._drinkItem2 == FOOD_TYPE.NONE);
             Assert.Contains((int)balloon._drinkItem3, new[] { 0, 18, 19 });
             Assert.False(balloon._base == FOOD_TYPE.NONE && balloon._drinkItem == FOOD_TYPE.NONE && balloon._drinkItem2 == FOOD_TYPE.NONE && balloon._drinkItem3 == FOOD_TYPE.NONE);
         }
+    }
+
+    [Fact]
+    public void TheTimerCarriesSecondsThatRoundUpToAMinute()
+    {
+        using GameSession game = StartStageOne();
+        StageManager.Instance._time = 59.7f;
+        game.Run("wait 0.1");
+        Assert.Equal("01:00", game.Text("Canvas/InGameUI/Time"));
     }
 
     [Fact]

@@ -22,6 +22,6 @@ namespace YouAPPiSDK.Api
 
         public event EventHandler<AdUnitEventArg> VideoEnd;
 
-        private event EventHandler<VideoSkipEventArgs> VideoSkipped;
+        public event EventHandler<VideoSkipEventArgs> VideoSkipped;
     }
 }
