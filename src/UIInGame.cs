@@ -109,8 +109,9 @@ public class UIInGame : MonoBehaviour
     private void EventManager_OnUpdateUITimeEvent(float value)
     {
         // Negative time is shown as 00:00; e.g. 125.6 shows 02:06 and 59.6 shows 01:00, because the
-        // time is rounded to whole seconds before it is split.
-        value = Mathf.Clamp(Mathf.Round(value), 0, 100000);
+        // time is rounded to whole seconds before it is split. It is clamped before the rounding,
+        // which would turn a time just below zero into a negative zero.
+        value = Mathf.Round(Mathf.Clamp(value, 0, 100000));
 
         float min = Mathf.Floor(value / 60);
         float seconds = value % 60;

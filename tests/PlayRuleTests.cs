@@ -58,6 +58,9 @@ public class PlayRuleTests
         StageManager.Instance._time = 59.7f;
         game.Run("wait 0.1");
         Assert.Equal("01:00", game.Text("Canvas/InGameUI/Time"));
+        StageManager.Instance._time = 0.01f;
+        game.Run("wait 0.1");
+        Assert.Equal("00:00", game.Text("Canvas/InGameUI/Time"));
     }
 
     [Fact]
