@@ -6,13 +6,13 @@ using UnityEngine.UI;
 /// </summary>
 public class FoodItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
-    public UnityEngine.UI.Image _image;
+    public Image _image;
     public FOOD_TYPE _itemType = FOOD_TYPE.TELUR_CEPLOK;
 
     private void Awake()
     {
         // Must run before SetUp, which writes through _image.
-        _image = GetComponent<UnityEngine.UI.Image>();
+        _image = GetComponent<Image>();
     }
 
     public void SetUp(FOOD_TYPE itemType)
@@ -20,7 +20,7 @@ public class FoodItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         _itemType = itemType;
         // The FOOD_TYPE value indexes _foodSprites directly, so the array order must match the
         // enum.
-        _image.sprite = ItemManager.Instance._foodSprites[((int)itemType)];
+        _image.sprite = ItemManager.Instance._foodSprites[(int)itemType];
         _image.SetNativeSize();
     }
     public void Start()

@@ -52,7 +52,7 @@ public class FoodItemRequest : MonoBehaviour
         EventManager.onUpdateCustomerWaitingUIEvent += EventManager_OnUpdateCustomerWaitingUIEvent;
         // Subscribed in OnEnable and removed in OnDisable, so an inactive balloon never reacts to
         // events.
-        EventManager.onCustomerForgetEvent += EventManager_onCustomerForgetEvent; ;
+        EventManager.onCustomerForgetEvent += EventManager_onCustomerForgetEvent;
     }
 
     private void OnDisable()
@@ -61,7 +61,7 @@ public class FoodItemRequest : MonoBehaviour
         EventManager.onCustomerRequestEvent -= EventManager_OnCustomerRequestEvent;
         EventManager.onCustomerEndRequestEvent -= EventManager_OnCustomerEndRequestEvent;
         EventManager.onUpdateCustomerWaitingUIEvent -= EventManager_OnUpdateCustomerWaitingUIEvent;
-        EventManager.onCustomerForgetEvent -= EventManager_onCustomerForgetEvent; ;
+        EventManager.onCustomerForgetEvent -= EventManager_onCustomerForgetEvent;
     }
 
     private void EventManager_OnGameStartEvent()
@@ -318,10 +318,9 @@ public class FoodItemRequest : MonoBehaviour
         }
 
         // The tutorial order always asks for topping 0.
-        _toppings[0] = (int)1;
+        _toppings[0] = 1;
 
-        ITEM_REQUEST_TYPE type = ITEM_REQUEST_TYPE.MIE_GORENG;
-        type = ITEM_REQUEST_TYPE.MIE_REBUS;
+        ITEM_REQUEST_TYPE type = ITEM_REQUEST_TYPE.MIE_REBUS;
 
 
         ItemRequest itemRequest = CustomerRequestManager.Instance.SpawnItemRequest(type);
@@ -364,8 +363,8 @@ public class FoodItemRequest : MonoBehaviour
                 itemRequest3.transform.SetParent(_thirdItemContainer);
                 itemRequest3.transform.localScale = Vector3.one;
                 itemRequest3.transform.localPosition = Vector3.zero;
-                itemRequest3.SetUpDrinkItemImage((FOOD_TYPE)(this._drink3 + 12));
-                _drinkItem3 = (FOOD_TYPE)(this._drink3 + 12);
+                itemRequest3.SetUpDrinkItemImage((FOOD_TYPE)(_drink3 + 12));
+                _drinkItem3 = (FOOD_TYPE)(_drink3 + 12);
             }
 
             int unlocked = StageManager.Instance.GetUnlockedDrinksCount();
@@ -377,8 +376,8 @@ public class FoodItemRequest : MonoBehaviour
                 itemRequest.transform.SetParent(_secondaryItemContainer);
                 itemRequest.transform.localScale = Vector3.one;
                 itemRequest.transform.localPosition = Vector3.zero;
-                itemRequest.SetUpDrinkItemImage((FOOD_TYPE)(this._drink + 12));
-                _drinkItem = (FOOD_TYPE)(this._drink + 12);
+                itemRequest.SetUpDrinkItemImage((FOOD_TYPE)(_drink + 12));
+                _drinkItem = (FOOD_TYPE)(_drink + 12);
 
                 if (unlocked > 1)
                 {
@@ -397,8 +396,8 @@ public class FoodItemRequest : MonoBehaviour
                         itemRequest2.transform.SetParent(_secondaryItemContainer2);
                         itemRequest2.transform.localScale = Vector3.one;
                         itemRequest2.transform.localPosition = Vector3.zero;
-                        itemRequest2.SetUpDrinkItemImage((FOOD_TYPE)(this._drink2 + 12));
-                        _drinkItem2 = (FOOD_TYPE)(this._drink2 + 12);
+                        itemRequest2.SetUpDrinkItemImage((FOOD_TYPE)(_drink2 + 12));
+                        _drinkItem2 = (FOOD_TYPE)(_drink2 + 12);
                     }
                 }
             }

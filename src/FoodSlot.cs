@@ -77,7 +77,7 @@ public class FoodSlot : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDrag
     {
         Vector3 pos = _santan.localPosition;
         // _soupMax must not be zero or the ratio becomes NaN or infinity.
-        float soupValue = (float)_soupCount / (float)_soupMax;
+        float soupValue = _soupCount / _soupMax;
 
         Debug.Log("soupValue " + soupValue + "  " + _soupCount + " / " + _soupMax);
         pos.y = Mathf.Lerp(-120, 0, soupValue);

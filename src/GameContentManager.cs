@@ -46,27 +46,21 @@ public class GameContentManager : MonoBehaviour
     private void LoadPuzzles()
     {
         TextAsset load = Resources.Load<TextAsset>("StageData");
-        _items = new List<StageDataClass>();
         _items = LoadStageData(load.text);
 
         load = Resources.Load<TextAsset>("FoodData");
-        _foodDataItems = new List<FoodDataClass>();
         _foodDataItems = LoadFoodData(load.text);
 
         load = Resources.Load<TextAsset>("DrinkData");
-        _drinkDataItems = new List<DrinkDataClass>();
         _drinkDataItems = LoadDrinkData(load.text);
 
         load = Resources.Load<TextAsset>("ToolsData");
-        _toolsDataItems = new List<ToolsDataClass>();
         _toolsDataItems = LoadToolsData(load.text);
 
         load = Resources.Load<TextAsset>("AchievementData");
-        _achievementDataItems = new List<AchievementDataClass>();
         _achievementDataItems = LoadAchievementData(load.text);
 
         load = Resources.Load<TextAsset>("MicroAchievementData");
-        _microAchievementDataItems = new List<MicroAchievementDataClass>();
         _microAchievementDataItems = LoadMircroAchievementData(load.text);
     }
 

@@ -52,7 +52,7 @@ public class GameDataManager : MonoBehaviour
     public void CitActive()
     {
         // The cheat marks all 200 stage slots as cleared and saves them, then reloads the save.
-        for (int i = 1 * 200, j = 0; j < i; j++)
+        for (int j = 0; j < 200; j++)
         {
             _stageSaveDataList[j]._isUnlocked = true;
             _stageSaveDataList[j]._starCount = 3;
@@ -103,7 +103,6 @@ public class GameDataManager : MonoBehaviour
     public void LoadGameData()
     {
         int i = 0;
-        int j = 1 * 200;
         _stageSaveDataList.Clear();
         _ingrediendtUpgradeLevel.Clear();
         _drinkUpgradeLevel.Clear();
@@ -121,7 +120,7 @@ public class GameDataManager : MonoBehaviour
         }
 
         // Load stage progress
-        for (i = 0; i < j; i++)
+        for (i = 0; i < 200; i++)
         {
             StageSaveData load = new StageSaveData();
             // Only the unlock key is checked. The star and score keys are assumed to have been

@@ -22,7 +22,7 @@ public class Inventory : MonoBehaviour, IHasChanged
     /// </summary>
     public void HasChanged()
     {
-        System.Text.StringBuilder builder = new System.Text.StringBuilder();
+        StringBuilder builder = new StringBuilder();
         builder.Append(" - ");
 
         foreach (Transform slotTransform in slots)

@@ -300,7 +300,6 @@ public class UIAchievement : MonoBehaviour
 	{
 		float _goal = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._goal;
 		float _progress = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._progress;
-		float _normal = _progress / _goal;
 
 		// Assumes milestone goals rise with the index; the break takes the first match.
 		for (int i = 0; i < GameContentManager.Instance._microAchievementDataItems.Count; i++)
@@ -332,7 +331,7 @@ public class UIAchievement : MonoBehaviour
 
 		float progressMicro = _progress - progressFrom;
 		float goalMicro = GameContentManager.Instance._microAchievementDataItems[_microtargetId]._goal - progressFrom;
-		float microNormal = (progressMicro) / (goalMicro);
+		float microNormal = progressMicro / goalMicro;
 
 		// Sets the tips buff to the current milestone's buff.
 		GameDataManager.TotalTipsBuff = GameContentManager.Instance._microAchievementDataItems[_microtargetId]._buff;
@@ -359,7 +358,6 @@ public class UIAchievement : MonoBehaviour
 	{
 		float _goal = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._goal;
 		float _progress = GameContentManager.Instance._achievementDataItems[_achievementTargetId]._progress;
-		float _normal = _progress / _goal;
 
 		for (int i = 0; i < GameContentManager.Instance._microAchievementDataItems.Count; i++)
 		{
@@ -390,8 +388,7 @@ public class UIAchievement : MonoBehaviour
 		float progressMicroAfter = progressAfter - progressFrom;
 		float goalMicro = GameContentManager.Instance._microAchievementDataItems[_microtargetId]._goal - progressFrom;
 
-		// Replaced inside the loop before it is used.
-		float microNormal = (progressAfter) / (goalMicro);
+		float microNormal;
 
 		float t = 0;
 		float shortWait = 0.01f;

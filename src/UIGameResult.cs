@@ -41,7 +41,7 @@ public class UIGameResult : MonoBehaviour
         _bonusReward.SetActive(false);
         int stageSelected = StageManager.Instance._curStage;
         // Stage numbers start at 1, so the item index is stage minus 1.
-        _tBonusReward.text = GameContentManager.Instance._items[stageSelected - 1]._gold_reward.ToString("N0") ?? "";
+        _tBonusReward.text = GameContentManager.Instance._items[stageSelected - 1]._gold_reward.ToString("N0");
         _goldReward = GameContentManager.Instance._items[stageSelected - 1]._gold_reward;
 
         _anim.SetTrigger("PlayShow");
@@ -353,8 +353,8 @@ public class UIGameResult : MonoBehaviour
                     // Counted before ButtonNext reads TotalWins for the review prompt.
                     GameDataManager.UpdateWinCount();
 
-                    _tCoinBefore.text = (_coinCollected + _goldReward).ToString("N0") ?? "";
-                    _tCoinAfter.text = ((_coinCollected + _goldReward)*2f).ToString("N0") ?? "";
+                    _tCoinBefore.text = (_coinCollected + _goldReward).ToString("N0");
+                    _tCoinAfter.text = ((_coinCollected + _goldReward)*2f).ToString("N0");
 
                     CheckAds();
                 }

@@ -12,7 +12,6 @@ public class UITutorial : MonoBehaviour
     /// Seconds the hand rests on the drag start before moving.
     /// </summary>
     private float _longWait = 1;
-    private float _shortWait = 0.01f;
 
     public TutorialHand _tutorialHand;
 
@@ -21,8 +20,6 @@ public class UITutorial : MonoBehaviour
     public TUTORIAL_GESTURE _gestures;
     public Animator _anim;
     public Transform _mt;
-
-    private float _t;
 
     public int _tutorialId;
 

@@ -27,7 +27,6 @@ public class UpgradeItem : MonoBehaviour
     public GameObject _unlock;
     public CanvasGroup _canvasGroup;
 
-    int i;
     int curLevel;
     int nextLevel;
     float baseUpgradePrice;
@@ -76,8 +75,8 @@ public class UpgradeItem : MonoBehaviour
             _tLevelBefore.text = "LVL." + _level;
             _tLevelAfter.text = "LVL." + levelNext;
 
-            _tPriceBefore.text = price.ToString("N0") + "";
-            _tPriceAfter.text = priceNext.ToString("N0") + "";
+            _tPriceBefore.text = price.ToString("N0");
+            _tPriceAfter.text = priceNext.ToString("N0");
             // Tool values are effect amounts with a unit symbol, so they skip the N0 thousands
             // format.
             if(upgradeType == UPGRADE_TYPE.TOOL)
@@ -86,7 +85,7 @@ public class UpgradeItem : MonoBehaviour
                 _tPriceAfter.text = priceNext.ToString() + symbols;
             }
 
-            _tUpgradePrice.text = UpgradePrice.ToString("N0") + "";
+            _tUpgradePrice.text = UpgradePrice.ToString("N0");
             // Overwritten just below by the gold check; the row only becomes pressable when the
             // player can afford the upgrade.
             _UpgradeButton.interactable = true;
@@ -104,7 +103,7 @@ public class UpgradeItem : MonoBehaviour
             _tLevelBefore.text = "LVL.MAX";
             _tLevelAfter.text = "";
 
-            _tPriceBefore.text = price.ToString("N0") + "";
+            _tPriceBefore.text = price.ToString("N0");
             if (upgradeType == UPGRADE_TYPE.TOOL)
             {
                 _tPriceBefore.text = price.ToString() + symbols;
@@ -216,8 +215,8 @@ public class UpgradeItem : MonoBehaviour
         desc = dataItems[_id]._desc;
         // Fills the description template: [x] becomes the next-level effect and [y] the unit
         // symbol.
-        desc = desc.Replace("[x]", "" + ingredientsPriceAfter.ToString());
-        desc = desc.Replace("[y]", "" + dataItems[_id]._symbol);
+        desc = desc.Replace("[x]", ingredientsPriceAfter.ToString());
+        desc = desc.Replace("[y]", dataItems[_id]._symbol);
     }
 
     void LevelUpIngredient()
@@ -313,8 +312,8 @@ public class UpgradeItem : MonoBehaviour
         {
             // Sale price scales with level: base 10 at level 3 sells for 30, and 40 after the
             // upgrade.
-            ingredientsPrice = baseIngredientsPrice * 1 * curLevel;
-            ingredientsPriceAfter = baseIngredientsPrice * 1 * nextLevel;
+            ingredientsPrice = baseIngredientsPrice * curLevel;
+            ingredientsPriceAfter = baseIngredientsPrice * nextLevel;
         }
         // Passes the name already on the label, so the label must be filled in the prefab before
         // the first refresh.
