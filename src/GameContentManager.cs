@@ -36,14 +36,14 @@ public class GameContentManager : MonoBehaviour
         }
         // Runs in Awake. Anything that reads the tables in its own Awake may see Instance or the
         // lists unset, depending on script order.
-        LoadPuzzles();
+        LoadTables();
     }
 
     /// <summary>
     /// Each table must exist as a TextAsset under Resources. A missing one makes load null and the
     /// .text access throws.
     /// </summary>
-    private void LoadPuzzles()
+    private void LoadTables()
     {
         TextAsset load = Resources.Load<TextAsset>("StageData");
         _items = LoadStageData(load.text);
@@ -61,14 +61,14 @@ public class GameContentManager : MonoBehaviour
         _achievementDataItems = LoadAchievementData(load.text);
 
         load = Resources.Load<TextAsset>("MicroAchievementData");
-        _microAchievementDataItems = LoadMircroAchievementData(load.text);
+        _microAchievementDataItems = LoadMicroAchievementData(load.text);
     }
 
     /// <summary>
     /// Numeric cells go through a string and then float.Parse, so JSON ints and doubles both load.
     /// float.Parse uses the current culture, so a comma decimal locale may misread "1.5".
     /// </summary>
-    private List<MicroAchievementDataClass> LoadMircroAchievementData(string json)
+    private List<MicroAchievementDataClass> LoadMicroAchievementData(string json)
     {
         JsonData jsonData = JsonMapper.ToObject(json);
 

@@ -77,19 +77,19 @@ public class GameDataManager : MonoBehaviour
     /// </summary>
     public int GetStageUnlockCount()
     {
-        int score = 0;
+        int count = 0;
         for (int i = 0; i < _stageSaveDataList.Count; i++)
         {
             if (_stageSaveDataList[i]._isUnlocked)
             {
-                score += 1;
+                count += 1;
             }
             else
             {
-                return score;
+                return count;
             }
         }
-        return score;
+        return count;
     }
 
     public void Update()

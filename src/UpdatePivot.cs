@@ -8,7 +8,7 @@ public class UpdatePivot : MonoBehaviour
     public Transform _pivot;
 
     
-    Vector3 nv;
+    Vector3 newPosition;
     void Start ()
     {
 		
@@ -17,9 +17,9 @@ public class UpdatePivot : MonoBehaviour
 	// Update is called once per frame
 	void LateUpdate ()
     {
-        nv = this.transform.position;
-        nv.y = _pivot.position.y;
-        this.transform.position = nv;
+        newPosition = this.transform.position;
+        newPosition.y = _pivot.position.y;
+        this.transform.position = newPosition;
 
     }
 }

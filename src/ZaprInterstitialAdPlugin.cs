@@ -12,8 +12,6 @@ public class ZaprInterstitialAdPlugin : MonoBehaviour
     private bool isTestMode = false;
     private IZaprInterstitialAdListener listener;
     private IZaprAdStatusListener mAdStatusListener;
-    private GameObject gameObj = default(GameObject);
-    private string gameObjName = null;
     private string backgroundColor = "#DD000000";
     private int userAge = -1;
     private string userGender = null;
